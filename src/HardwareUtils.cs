@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class HardwareUtils
+{
+	public static bool HasInternerConnection()
+	{
+		return Application.internetReachability != NetworkReachability.NotReachable;
+	}
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps an object at marginX, marginY from the camera; CameraController moves every registered
+/// object after it moves the camera.
+/// </summary>
+public class RelativeToCamera : MonoBehaviour {
+
+	public float marginX;
+	public float marginY;
+
+	protected virtual void Start () {
+		CameraController.Instance.AddRelativeObject(this);
+	}
+
+	protected virtual void Update () {
+	}
+}
