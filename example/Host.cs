@@ -61,7 +61,7 @@ public static class Host
 		}
 	}
 
-	/// <summary>A touch begins, then ends, on the newest live object of that name.</summary>
+	/// <summary>A touch begins, then ends, on the newest object of that name on screen.</summary>
 	public static bool Tap(string name)
 	{
 		GameObject target = Find(name);
@@ -71,6 +71,9 @@ public static class Host
 		Vector3 cam = Camera.main.transform.position;
 		Vector3 world = target.transform.position;
 		Vector2 screen = new Vector2(world.x - cam.x + 640, world.y - cam.y + 360);
+		if (!OnScreen(screen.x - 640, screen.y - 360)) {
+			return false;
+		}
 		Engine.Frame(new Touch[] { new Touch(0, screen, TouchPhase.Began) });
 		Engine.Frame(new Touch[] { new Touch(0, screen, TouchPhase.Ended) });
 		return true;
@@ -92,6 +95,11 @@ public static class Host
 		return found;
 	}
 
+	static bool OnScreen(float fromCameraX, float fromCameraY)
+	{
+		return Math.Abs(fromCameraX) <= 640 && Math.Abs(fromCameraY) <= 360;
+	}
+
 	/// <summary>Every live object inside the camera's view: name, x, y, sprite or clip, text.</summary>
 	public static string Show()
 	{
@@ -99,7 +107,7 @@ public static class Host
 		StringBuilder screen = new StringBuilder();
 		foreach (GameObject go in Engine.LiveObjects) {
 			Vector3 pos = go.transform.position;
-			if (Math.Abs(pos.x - cam.x) > 640 || Math.Abs(pos.y - cam.y) > 360) {
+			if (!OnScreen(pos.x - cam.x, pos.y - cam.y)) {
 				continue;
 			}
 			screen.Append(go.name).Append(' ').Append(Math.Round(pos.x)).Append(' ').Append(Math.Round(pos.y));
