@@ -13,6 +13,7 @@ public class RelativeToCamera : MonoBehaviour {
 		CameraController.Instance.AddRelativeObject(this);
 	}
 
+	// The camera moves registered objects; subclasses add their own work per frame here.
 	protected virtual void Update () {
 	}
 }

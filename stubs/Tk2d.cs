@@ -50,9 +50,6 @@ public class tk2dClippedSprite : tk2dBaseSprite {
 public class tk2dSpriteAnimationClip {
 	public string name;
 
-	public tk2dSpriteAnimationClip() {
-	}
-
 	public tk2dSpriteAnimationClip(string name) {
 		this.name = name;
 	}

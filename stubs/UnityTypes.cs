@@ -41,14 +41,6 @@ namespace UnityEngine {
 
 		public Vector3(float x, float y) : this(x, y, 0) {
 		}
-
-		public static Vector3 operator +(Vector3 a, Vector3 b) {
-			return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
-		}
-
-		public static Vector3 operator -(Vector3 a, Vector3 b) {
-			return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-		}
 	}
 
 	/// <summary>Keeps the euler angles it was made from; the default value is no rotation.</summary>
