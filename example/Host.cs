@@ -49,15 +49,18 @@ public static class Host
 
 	public static void Wait(int frames)
 	{
-		for (int i = 0; i < frames && !Engine.HasQuit; i++) {
-			Engine.Frame();
-		}
+		Frames(frames, false);
 	}
 
 	public static void Hold(int frames)
 	{
+		Frames(frames, true);
+	}
+
+	static void Frames(int frames, bool mouseHeld)
+	{
 		for (int i = 0; i < frames && !Engine.HasQuit; i++) {
-			Engine.Frame(mouseHeld: true);
+			Engine.Frame(mouseHeld: mouseHeld);
 		}
 	}
 

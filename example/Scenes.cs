@@ -62,11 +62,13 @@ public static class Scenes
 		Pinned(Button<BtnDrop>(false, 0, 0, "btn_drop"), -740, -260);
 
 		GameObject indicator = Object(false, "CookieIndicator", 0, 0);
-		indicator.AddComponent<tk2dClippedSprite>().Collection = collection;
-		indicator.GetComponent<tk2dClippedSprite>().SetSprite("cookie_indicator");
-		indicator.AddComponent<CookieIndicator>().marginX = -540;
-		indicator.GetComponent<CookieIndicator>().marginY = -300;
-		indicator.GetComponent<tk2dClippedSprite>().ClipRect = new Rect(0, 0, 1, 0);
+		tk2dClippedSprite clipped = indicator.AddComponent<tk2dClippedSprite>();
+		clipped.Collection = collection;
+		clipped.SetSprite("cookie_indicator");
+		clipped.ClipRect = new Rect(0, 0, 1, 0);
+		CookieIndicator cookieIndicator = indicator.AddComponent<CookieIndicator>();
+		cookieIndicator.marginX = -540;
+		cookieIndicator.marginY = -300;
 
 		GameObject achivementText = Pinned(Text(false, "AchivementText", ""), 0, 320);
 		achivementText.AddComponent<AchivementText>();
