@@ -342,4 +342,25 @@ public class GameplayTests : GameTest
 		Assert.False(Main.isHigh);
 		Assert.Equal(Bird.WalkXSpeed, Bird.speed);
 	}
+
+	[Fact]
+	public void FlightCountsTheCeilingAndTheLoopPastNinetyDegrees()
+	{
+		StartGame();
+		Fly(40);
+		Assert.True(Main.distanceFly > 0);
+		Assert.Equal(0, Main.distanceFlyTop);
+		Assert.Equal(0, Main.distanceFlyFrontToBack);
+		Fly(145);
+		Assert.True(Y >= Bird.maxPositionY - Bird.maxPositionYmargin);
+		Assert.True(Main.distanceFlyTop > 0);
+		Assert.Equal(0, Main.distanceFlyFrontToBack);
+
+		Fly(100, false);
+		Spawn(Cookies.ecstasyPill, -325, Y);
+		Fly(60);
+		Assert.True(Main.isHigh);
+		Assert.True(Bird.transform.eulerAngles.z > 90);
+		Assert.True(Main.distanceFlyFrontToBack > 0);
+	}
 }
