@@ -282,9 +282,7 @@ public class AchivementsCtrl : MonoBehaviour
 			
 			if (!isFinishedSubAchivementFive)
 			{
-				// This goal uses strict greater-than, so exactly 1000 points does not count,
-				// unlike the other point goals which use >=.
-				if (points > 1000)
+				if (points >= 1000)
 				{
 					// Set this achivement not finished earlier for next time.
 					isAchivementJustCompleted(true, Constants.SubAchivements.SUB_ACHIVEMENT_5);

@@ -124,13 +124,13 @@ public class BackgroundController : MonoBehaviour
 		var crumbs = (GameObject)Instantiate(crumbsObject, fromPos, transform.rotation);
 		floatingElements.Add (crumbs);
 
-		// Spawn thresholds are in distance units; the fill loops below multiply by 1000 to get
-		// screen x, so the same random gap serves both.
-		nextStarAt = GetNextStarDistance ();
-		nextCloudAt = GetNextCloudDistance ();
-		nextBgElementAt = GetNextBgElementDistance ();
-		nextCloudSecondAt = GetNextSecondCloudDistance ();
-		nextBgSecondElementAt = GetNextBgSecondElementDistance ();
+		// Spawn thresholds are scaled by 1000 like the distance they are compared with, the same
+		// units as the fill loops' screen x.
+		nextStarAt = GetNextStarDistance ()*1000;
+		nextCloudAt = GetNextCloudDistance ()*1000;
+		nextBgElementAt = GetNextBgElementDistance ()*1000;
+		nextCloudSecondAt = GetNextSecondCloudDistance ()*1000;
+		nextBgSecondElementAt = GetNextBgSecondElementDistance ()*1000;
 
 		var x = SPAWN_FROM_INIT_X;
 		// Each loop places elements from -700 to 1200 at random spacing, e.g. clouds every 100 to

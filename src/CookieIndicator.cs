@@ -46,7 +46,7 @@ public class CookieIndicator : RelativeToCamera {
 		}
 
 		// A hit on the pigeon forces the slide down even when MoveVertically(false) was called.
-		if(isMovingDown || pigeon.isHit)
+		if(isMovingDown || (pigeon != null && pigeon.isHit))
 		{
 
 			if(marginY > bottomY)

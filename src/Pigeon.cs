@@ -180,7 +180,7 @@ public class Pigeon : MonoBehaviour {
                         localRot.z = 1;
                     }
 
-                    highRotationChange -= rotationDownSpeed;
+                    highRotationChange -= transform.eulerAngles.z - localRot.z;
                     goUp = false;
                 } else {
                     // This can pass 180 when limits are off; it is normalised again below.
@@ -210,8 +210,10 @@ public class Pigeon : MonoBehaviour {
             // backflip count.
             if (isRotationLimit) {
                 if (localRot.z > maxZRotation) {
+                    highRotationChange -= localRot.z - maxZRotation;
                     localRot.z = maxZRotation;
                 } else if (localRot.z < minZRotation) {
+                    highRotationChange += minZRotation - localRot.z;
                     localRot.z = minZRotation;
                 }
             }

@@ -363,4 +363,18 @@ public class GameplayTests : GameTest
 		Assert.True(Bird.transform.eulerAngles.z > 90);
 		Assert.True(Main.distanceFlyFrontToBack > 0);
 	}
+
+	[Fact]
+	public void APillLoopCountsABackflipOnlyAfterAFullTurn()
+	{
+		StartGame();
+		Fly(100);
+		Assert.Equal(Bird.maxZRotation, Bird.transform.eulerAngles.z, 3);
+		Spawn(Cookies.ecstasyPill, -325, Y);
+		Fly(25);
+		Assert.True(Main.isHigh);
+		Assert.Equal(0, AchivementsCtrl.Instance.performedBackflips);
+		Fly(80);
+		Assert.Equal(1, AchivementsCtrl.Instance.performedBackflips);
+	}
 }

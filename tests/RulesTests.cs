@@ -79,19 +79,19 @@ public class RulesTests : GameTest
 	}
 
 	[Fact]
-	public void ThousandPointsGoalNeedsMoreThanAThousand()
+	public void ThousandPointsGoalIsDoneAtAThousand()
 	{
 		ProgressTests.MarkDone(A.ACHIVEMENT_5, 5);
 		ProgressTests.MarkDone(A.ACHIVEMENT_4, 4);
 		StartGame();
-		Main.AddPoints(1000, new Vector3());
+		Main.AddPoints(999, new Vector3());
 		Host.Wait(2);
-		Assert.Equal(1000, Main.points);
 		Assert.False(Constants.IsAchivementDone(A.ACHIVEMENT_4, S.SUB_ACHIVEMENT_5));
-		Assert.Equal("Get at least 0 points", ProgressTests.Text("AchivementText"));
+		Assert.Equal("Get at least 1 points", ProgressTests.Text("AchivementText"));
 
 		Main.AddPoints(1, new Vector3());
 		Host.Wait(1);
+		Assert.Equal(1000, Main.points);
 		Assert.True(Constants.IsAchivementDone(A.ACHIVEMENT_4, S.SUB_ACHIVEMENT_5));
 		Assert.Contains("achievement YOUR_ACHIEVEMENT_ID_4: 1 steps", Output);
 	}
