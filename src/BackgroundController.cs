@@ -38,10 +38,7 @@ public class BackgroundController : MonoBehaviour
 	public const float CLOUD_MAX_SECOND_Y = CLOUD_MIN_SECOND_Y+1532;
 	
 	public const float ADD_BG_ELEMENT_EVERY_MIN = 0.6f;
-	/// <summary>
-	/// The odd fraction keeps the max near 0.9 despite float rounding.
-	/// </summary>
-	public const float ADD_BG_ELEMENT_EVERY_MAX = ADD_BG_ELEMENT_EVERY_MIN+0.299999952f;
+	public const float ADD_BG_ELEMENT_EVERY_MAX = 0.9f;
 	public const float ADD_BG_SECOND_ELEMENT_EVERY_MIN = 0.4f;
 	public const float ADD_BG_SECOND_ELEMENT_EVERY_MAX = ADD_BG_SECOND_ELEMENT_EVERY_MIN+0.1f;
 	

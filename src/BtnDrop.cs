@@ -82,7 +82,7 @@ public class BtnDrop : ButtonGame {
 		}
 
 		// At least 10 cookies are needed, and the count resets to 0 after each drop.
-		if (mainCtrl.ateCookies < 10) {
+		if (mainCtrl.ateCookies < MainController.COOKIES_TO_DROP) {
 			return;
 		}
 

@@ -11,7 +11,7 @@ public class Cookie : MonoBehaviour {
 		MainController main = MainController.Instance;
 
 		// Exact ordinal match, so a clone named "MainPigeon(Clone)" does not count.
-		if (main != null && string.Equals(other.gameObject.name, "MainPigeon", System.StringComparison.Ordinal)) {
+		if (main != null && string.Equals(other.gameObject.name, Pigeon.Name, System.StringComparison.Ordinal)) {
 			// Destroy takes effect at frame end, so transform.position below is still valid.
 			Destroy (this.gameObject);
 

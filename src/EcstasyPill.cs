@@ -20,7 +20,7 @@ public class EcstasyPill : MonoBehaviour {
 		MainController main = MainController.Instance;
 		
 		// The pill is consumed and its sound plays even when the reward below is skipped.
-		if (main != null && string.Equals(other.gameObject.name, "MainPigeon", System.StringComparison.Ordinal)) {
+		if (main != null && string.Equals(other.gameObject.name, Pigeon.Name, System.StringComparison.Ordinal)) {
 			Destroy (this.gameObject);
 
 			bool soundOn = Constants.IsSoundOn ();

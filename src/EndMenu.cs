@@ -69,11 +69,11 @@ public class EndMenu : MonoBehaviour {
 		if (isAchivement) {
 			//Go to achivement menu
 			mainCtrl.GoToAchivementMenu ((Constants.Achivements) justFinishedAchivement);
-			diamCtrl.AddDiamonds (2);
+			diamCtrl.AddDiamonds (Constants.DIAMONDS_FOR_ACHIVEMENT);
 		} else if (isNewHighscore) {
 			//Go to highscore menu
 			mainCtrl.GoToNewHighscoreMenu();
-			diamCtrl.AddDiamonds (1);
+			diamCtrl.AddDiamonds (Constants.DIAMONDS_FOR_NEW_HIGHSCORE);
 		} 
 
 		//Put Score

@@ -283,7 +283,7 @@ public class Pigeon : MonoBehaviour {
 
         // Being hit sets the controller's TimeLeftMs to 1500 and shows the hit sprite. isHit also
         // blocks flapping, so the bird falls.
-        mainCtrl.TimeLeftMs = 1500f;
+        mainCtrl.TimeLeftMs = Constants.TIME_LEFT_AFTER_HIT_MS;
         ShowSprite(imgPigeonHit);
         
         isHit = true;
