@@ -500,7 +500,7 @@ public class AchivementsCtrl : MonoBehaviour
             bool isSoundOn = Constants.IsSoundOn();
             // Each finished step reports one increment to the tier's online achievement, so a tier
             // of five steps sends five increments in total.
-            NerdGPG.Instance().incrementAchievement(GetAchivementId(currentAchivement), 1, OnGPGAchivementSUbmited);
+            NerdGPG.Instance().incrementAchievement(GetAchivementId(currentAchivement), 1, OnGPGAchivementSubmited);
 			if (isSoundOn)
 			{
 				AudioSource audio = GetComponent<AudioSource> ();
@@ -520,7 +520,7 @@ public class AchivementsCtrl : MonoBehaviour
 		return false;
 	}
 
-    public void OnGPGAchivementSUbmited(bool success) {
+    public void OnGPGAchivementSubmited(bool success) {
     }
 
 	/// <summary>
@@ -744,8 +744,8 @@ public class AchivementsCtrl : MonoBehaviour
 		Constants.Achivements[] achivements = (Constants.Achivements[]) Enum.GetValues(typeof(Constants.Achivements));
 		foreach (Constants.Achivements achivement in achivements)
 		{
-			string iD = GetAchivementId(achivement);
-			if (string.Equals(iD, id))
+			string achivementId = GetAchivementId(achivement);
+			if (string.Equals(achivementId, id))
 			{
 				return achivement;
 			}

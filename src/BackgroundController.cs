@@ -376,7 +376,7 @@ public class BackgroundController : MonoBehaviour
 				Destroy(element);
 			}
 		}
-		floatingSecondElements.RemoveAll(array => array == null);
+		floatingSecondElements.RemoveAll(element => element == null);
 	}
 
 	void UpdateBgElementsPositions(float speed){
@@ -401,7 +401,7 @@ public class BackgroundController : MonoBehaviour
 				Destroy(element);
 			}
 		}
-		floatingElements.RemoveAll(array => array == null);
+		floatingElements.RemoveAll(element => element == null);
 	}
 
 	float GetNextStarDistance(){
@@ -415,8 +415,8 @@ public class BackgroundController : MonoBehaviour
 	}
 
 	float GetStarScale(){
-		var y = STAR_MIN_SCALE + (STAR_MAX_SCALE-STAR_MIN_SCALE)*Random.value;
-		return y;
+		var s = STAR_MIN_SCALE + (STAR_MAX_SCALE-STAR_MIN_SCALE)*Random.value;
+		return s;
 	}
 
 	float GetNextCloudDistance(){

@@ -36,8 +36,8 @@ public class Bird : MonoBehaviour {
                 tk2dSpriteAnimator anim = GetComponent<tk2dSpriteAnimator>();
                 anim.Stop();
                 
-                tk2dSprite tk2dSprite = GetComponent<tk2dSprite>();
-                tk2dSprite.SetSprite(hitSprite);
+                tk2dSprite sprite = GetComponent<tk2dSprite>();
+                sprite.SetSprite(hitSprite);
                 
                 // Both the scene name and the "(Clone)" name of an instance are accepted for the
                 // achievement counters.

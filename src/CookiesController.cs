@@ -64,7 +64,7 @@ public class CookiesController : MonoBehaviour {
 		// The first set starts at 200 right of the bird, 50 apart up to x=1100; a fresh set is
 		// then drawn for spawning at the right edge.
 		NextSet (0.01f);
-		var startCookieX = pigeon.transform.position.x + minSeriesHeight;
+		var startCookieX = pigeon.transform.position.x + 200;
 
 		for (var x = startCookieX; x < finishFirstSet; x += 50) {
 			AddNewCookie(x);
@@ -122,7 +122,7 @@ public class CookiesController : MonoBehaviour {
 				Destroy(cookie);
 			}			
 		}
-		cookies.RemoveAll(array => array == null);
+		cookies.RemoveAll(cookie => cookie == null);
 	}
 
     void AddNewCookie(float cookieX)
@@ -205,24 +205,24 @@ public class CookiesController : MonoBehaviour {
 
 	float GetCookieY(int cookiePos){
 		// Fraction 0..1 of the way through the set, mapped to 0..pi.
-		var rad = (float) cookiePos/cookiesInSet;
+		var fraction = (float) cookiePos/cookiesInSet;
 
-		var sinRad = Mathf.PI * rad;
+		var rad = Mathf.PI * fraction;
 		var diff = currentSetToY-currentSetFromY;
 
 		switch (currentFunction) {
 		case PositionFunction.Sin: 
 			// Sin rises from the base to the top and back; SinNegative is the mirror from the top.
-			return currentSetFromY + diff * Mathf.Sin(sinRad);
+			return currentSetFromY + diff * Mathf.Sin(rad);
 		case PositionFunction.SinNegative:
-			return currentSetFromY + diff - diff*Mathf.Sin(sinRad);
+			return currentSetFromY + diff - diff*Mathf.Sin(rad);
 		case PositionFunction.Cos:
 			// Cos goes from top to bottom over the set; CosNegative from bottom to top.
-			return currentSetFromY + diff/2 + diff/2*Mathf.Cos(sinRad);
+			return currentSetFromY + diff/2 + diff/2*Mathf.Cos(rad);
 		case PositionFunction.CosNegative: 
-			return currentSetFromY + diff/2 - diff/2*Mathf.Cos(sinRad);
+			return currentSetFromY + diff/2 - diff/2*Mathf.Cos(rad);
 		default:
-			return currentSetFromY + diff * Mathf.Sin(sinRad);
+			return currentSetFromY + diff * Mathf.Sin(rad);
 		}
 
 
@@ -233,7 +233,7 @@ public class CookiesController : MonoBehaviour {
 		// Rounding makes the first and last functions half as likely as the middle two, e.g. Sin
 		// needs a value below 1/6.
 		var randomPoint = Mathf.Round (Random.value * (howManyFunctions-1));
-		var f = (PositionFunction)((int)System.Enum.GetValues(typeof(PositionFunction)).GetValue((int)randomPoint));		
+		var f = (PositionFunction)System.Enum.GetValues(typeof(PositionFunction)).GetValue((int)randomPoint);		
 		return f;
 	}
 }

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 public class EcstasyPill : MonoBehaviour {
-	private const int pointPerCookie = 2;
-	private const int timeMsPerCookie = 1000;
+	private const int pointPerPill = 2;
+	private const int timeMsPerPill = 1000;
 
 	public AudioClip soundEating;
 
@@ -37,9 +37,9 @@ public class EcstasyPill : MonoBehaviour {
 			}
 			AchivementsCtrl.Instance.tookEnergyPills++;
 			// 2 points and 1000 ms, against a Cookie's 1 point and 200 ms.
-			main.AddPoints (pointPerCookie, this.transform.position);
+			main.AddPoints (pointPerPill, this.transform.position);
 			main.GetHigh ();
-			main.AddTime (timeMsPerCookie);
+			main.AddTime (timeMsPerPill);
 		}
 	}
 }

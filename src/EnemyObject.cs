@@ -31,8 +31,8 @@ public class EnemyObject : MonoBehaviour {
                     // The explosion spawns at x = -5000 and is given this enemy as its parent.
                     pos.x = -5000f;
                     
-                    GameObject explosionObj = (GameObject)Instantiate(explosionObject, pos, transform.rotation);
-                    this.explosionObj = explosionObj.GetComponent<ExplosionObject>();
+                    GameObject explosion = (GameObject)Instantiate(explosionObject, pos, transform.rotation);
+                    this.explosionObj = explosion.GetComponent<ExplosionObject>();
                     this.explosionObj.parent = gameObject;
                     
                     FloatingObject fObj = GetComponent<FloatingObject>();
