@@ -26,6 +26,22 @@ public class GameplayTests : GameTest
 	static float Indicator => CookieIndicator.Instance.GetComponent<tk2dClippedSprite>().ClipRect.height;
 	int Count(string line) => Regex.Matches(Output, line).Count;
 
+	static void EatTenCookies()
+	{
+		for (int i = 0; i < 10; i++) {
+			Spawn(Cookies.cookieObject, -325, -330);
+		}
+		Host.Wait(70);
+	}
+
+	/// <summary>An enemy meets the flying pigeon, which is hit.</summary>
+	static void HitByEnemy()
+	{
+		Spawn(Bg.bgObjects[2], -325, Y);
+		Host.Hold(1);
+		Assert.True(Bird.isHit);
+	}
+
 	static void AssertAt(string name, float marginX, float marginY)
 	{
 		Vector3 pos = Host.Find(name).transform.position;
@@ -146,10 +162,7 @@ public class GameplayTests : GameTest
 	{
 		StartGame();
 		Assert.False(Host.Tap("BtnDrop"));
-		for (int i = 0; i < 10; i++) {
-			Spawn(Cookies.cookieObject, -325, -330);
-		}
-		Host.Wait(70);
+		EatTenCookies();
 		Assert.Equal(10, Main.ateCookies);
 		AssertAt("BtnDrop", -540, -260);
 		AssertAt("CookieIndicator", -540, -500);
@@ -191,9 +204,7 @@ public class GameplayTests : GameTest
 	{
 		StartGame();
 		Fly(3);
-		Spawn(Bg.bgObjects[2], -325, Y);
-		Host.Hold(1);
-		Assert.True(Bird.isHit);
+		HitByEnemy();
 		Assert.Equal(1500, Main.TimeLeftMs);
 		Assert.Equal("pigeon_hit", Sprite(Pigeon.Name));
 		Assert.Contains("sound: pigeon_hit", Output);
@@ -294,9 +305,7 @@ public class GameplayTests : GameTest
 		Assert.False(Bird.isHit);
 
 		Fly(5);
-		Spawn(Bg.bgObjects[2], -325, Y);
-		Host.Hold(1);
-		Assert.True(Bird.isHit);
+		HitByEnemy();
 		GameObject pill = Spawn(Cookies.ecstasyPill, -325, Y);
 		Host.Hold(1);
 		Assert.True(pill == null);
@@ -311,15 +320,10 @@ public class GameplayTests : GameTest
 	public void DropButtonDropsNothingRightAfterADropOrWhenThePigeonIsHit(bool hit)
 	{
 		StartGame();
-		for (int i = 0; i < 10; i++) {
-			Spawn(Cookies.cookieObject, -325, -330);
-		}
-		Host.Wait(70);
+		EatTenCookies();
 		if (hit) {
 			Fly(5);
-			Spawn(Bg.bgObjects[2], -325, Y);
-			Host.Hold(1);
-			Assert.True(Bird.isHit);
+			HitByEnemy();
 		} else {
 			Host.Tap("BtnDrop");
 		}
